@@ -27,7 +27,7 @@ namespace PocketDemotywatory{
     /// and Get return null.
     /// </summary>
     private CacheManager(){
-      _deviceDirectory = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + "\\" +
+      _deviceDirectory = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + Path.DirectorySeparatorChar +
                          Resources.ApplicationName;
       if (!Directory.Exists(_deviceDirectory)){
         try{
@@ -37,7 +37,7 @@ namespace PocketDemotywatory{
         }
       } // w razie co nie obs³ugujemy, po prostu nie u¿yjemy cache :(
 
-      _cardDirectory = @"\Storage Card\" + Resources.ApplicationName;
+      _cardDirectory = Path.DirectorySeparatorChar + "Storage Card" + Path.DirectorySeparatorChar + Resources.ApplicationName;
       if (!Directory.Exists(_cardDirectory)){
         try{
           Directory.CreateDirectory(_cardDirectory);
@@ -69,7 +69,7 @@ namespace PocketDemotywatory{
     }
 
     internal string GetPath(string key){
-      return GetDirectory() + "\\" + key;
+      return GetDirectory() + Path.DirectorySeparatorChar + key;
     }
 
     internal void Add(string key, Image image){
