@@ -209,6 +209,7 @@ namespace PocketDemotywatory
             this.ForeColor = System.Drawing.Color.White;
             this.Menu = this._mm;
             this.MinimizeBox = false;
+            this.KeyPreview = true;
             this.Name = "Viewer";
             this.Text = "Pocket Demotywatory";
             this.Load += new System.EventHandler(this.View_Load);
@@ -663,6 +664,18 @@ namespace PocketDemotywatory
             }
 
             base.OnKeyDown(e);
+        }
+
+        /// <summary>
+        /// The arrow keys move the picture, also while a tap has left the focus on the toolbar,
+        /// instead of moving the focus.
+        /// </summary>
+        protected override bool ProcessDialogKey(Keys keyData)
+        {
+            if (keyData != Keys.Up && keyData != Keys.Down && keyData != Keys.Left && keyData != Keys.Right)
+                return base.ProcessDialogKey(keyData);
+            OnKeyDown(new KeyEventArgs(keyData));
+            return true;
         }
         #endregion
 
