@@ -101,7 +101,7 @@ namespace Belvovik.WindowsMobile.Forms.Tests
                 n.RightSoftKeyClick += (s, e) => events.Add(name + " right");
             }
 
-            Environment.SetEnvironmentVariable("AYGSHELL_TAPS", "next prev link=cmd:1 left dismiss");
+            Environment.SetEnvironmentVariable("AYGSHELL_TAPS", "next prev link=cmd:1 link=cmd:2 left dismiss");
             first.Visible = true;
             Environment.SetEnvironmentVariable("AYGSHELL_TAPS", "left right");
             second.Visible = true;
@@ -111,7 +111,7 @@ namespace Belvovik.WindowsMobile.Forms.Tests
             Environment.SetEnvironmentVariable("AYGSHELL_LOG", null);
 
             Assert.Equal(new[] {
-                "Pierwsze visible True", "Pierwsze forward True", "Pierwsze forward False", "Pierwsze link cmd:1",
+                "Pierwsze visible True", "Pierwsze forward True", "Pierwsze forward False", "Pierwsze link cmd:1", "Pierwsze link cmd:2",
                 "Pierwsze left", "Pierwsze visible False", "Drugie visible True", "Drugie right" }, events);
             Assert.True(first.Visible);
             string shell = File.ReadAllText(log);

@@ -78,15 +78,22 @@ static void notify(const SHNOTIFICATIONDATA *d, int32_t code, int32_t union1)
     d->hwndSink((void *)d->hwndSink, WM_NOTIFY, 0, (intptr_t)&n);
 }
 
-/* The sink reads the href as UTF-16 through the 32-bit union1, so it lies in the low 2 GB. */
-static int32_t low_utf16(const char *s)
+/* The sink reads the href as UTF-16 through the 32-bit union1, so it must lie in the low 2 GB:
+ * the room is asked for at low addresses as hints until one is given there, and the caller unmaps
+ * it once the sink has returned, so that the next tap finds it free again. */
+static uint16_t *low_utf16(const char *s, size_t size)
 {
-    size_t n = strlen(s);
-    uint16_t *w = mmap(NULL, (n + 1) * 2, PROT_READ | PROT_WRITE,
-                       MAP_PRIVATE | MAP_ANONYMOUS | MAP_32BIT, -1, 0);
-    if (w == MAP_FAILED) return 0;
-    for (size_t i = 0; i <= n; i++) w[i] = (unsigned char)s[i];
-    return (int32_t)(intptr_t)w;
+    for (uintptr_t hint = 0x10000000; hint < 0x80000000u; hint += 0x10000000) {
+        uint16_t *w = mmap((void *)hint, size, PROT_READ | PROT_WRITE,
+                           MAP_PRIVATE | MAP_ANONYMOUS, -1, 0);
+        if (w == MAP_FAILED) return NULL;
+        if ((uintptr_t)w + size <= 0x80000000u) {
+            for (size_t i = 0; i < size / 2; i++) w[i] = (unsigned char)s[i];
+            return w;
+        }
+        munmap(w, size);
+    }
+    return NULL;
 }
 
 static void play_taps(const SHNOTIFICATIONDATA *d)
@@ -109,8 +116,12 @@ static void play_taps(const SHNOTIFICATIONDATA *d)
             notify(d, SHNN_NAVPREV, 0);
         else if (!strcmp(tap, "dismiss"))
             notify(d, SHNN_DISMISS, 0);
-        else if (!strncmp(tap, "link=", 5))
-            notify(d, SHNN_LINKSEL, low_utf16(tap + 5));
+        else if (!strncmp(tap, "link=", 5)) {
+            size_t size = (strlen(tap + 5) + 1) * 2;
+            uint16_t *w = low_utf16(tap + 5, size);
+            notify(d, SHNN_LINKSEL, (int32_t)(intptr_t)w);
+            if (w) munmap(w, size);
+        }
     }
     free(copy);
 }
