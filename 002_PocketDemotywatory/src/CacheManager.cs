@@ -23,8 +23,8 @@ namespace PocketDemotywatory{
     private static string _cardDirectory;
 
     /// <summary>
-    /// Failures creating either folder are ignored. A missing folder then makes Add save nothing
-    /// and Get return null.
+    /// Failures creating either folder are ignored. A missing folder then makes Add save nothing,
+    /// Get return null and Clear pass it by.
     /// </summary>
     private CacheManager(){
       _deviceDirectory = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments) + Path.DirectorySeparatorChar +
@@ -98,7 +98,7 @@ namespace PocketDemotywatory{
 
     internal void Clear(){
       // Clear (na razie) oznacza, ¿e foldery w katalogu s¹ puste
-      string[] files = Directory.GetFiles(_deviceDirectory);
+      string[] files = Directory.Exists(_deviceDirectory) ? Directory.GetFiles(_deviceDirectory) : null;
       if (files != null && files.Length > 0){
         foreach (string f in files){
           try{
@@ -109,7 +109,7 @@ namespace PocketDemotywatory{
         }
       }
 
-      files = Directory.GetFiles(_cardDirectory);
+      files = Directory.Exists(_cardDirectory) ? Directory.GetFiles(_cardDirectory) : null;
       if (files != null && files.Length > 0){
         foreach (string f in files){
           try{

@@ -47,7 +47,10 @@ namespace PocketDemotywatory
             {
                 using (Stream stream = webResponse.GetResponseStream())
                 {
-                    image = new Bitmap(stream);
+                    // GDI+ reads a bitmap's stream for as long as the bitmap lives, so the
+                    // picture is copied off the stream before the stream is closed.
+                    using (Bitmap bitmap = new Bitmap(stream))
+                        image = new Bitmap(bitmap);
                     stream.Close();
                 }
             }

@@ -256,7 +256,7 @@ namespace PocketDemotywatory
             {
                 if (item.ImageIndex != 0)
                     continue;
-                if (item.Tag == Main.DemotywatorEmpty)
+                if (item.Tag == Main.DemotywatorEmpty || ((Demotywator)item.Tag).PictureThumb == null)
                     continue;
                 Image thumb = CacheManager.Common.Get(Path.GetFileName(((Demotywator)item.Tag).PictureThumb.AbsoluteUri));
                 if (thumb != null)

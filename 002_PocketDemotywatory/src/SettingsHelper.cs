@@ -70,6 +70,7 @@ namespace PocketDemotywatory
             catch (Exception)
             {
             }
+            registryKey.Close();
             if (value == null || value.ToString().Length == 0)
             {
                 switch (key)
@@ -105,6 +106,7 @@ namespace PocketDemotywatory
                 return;
             }
             registryKey.SetValue(key.ToString(), value);
+            registryKey.Close();
         }
     }
 }

@@ -334,24 +334,31 @@ namespace PocketDemotywatory
         /// </summary>
         private void Download(Object state)
         {
-            PreDownload();
-
-            _imgThumb = Helpers.ImageFromUri(_demotywator.PictureThumb);
-            _imgBig = Helpers.ImageFromUri(_demotywator.PictureBig);
-
-            PostDownload();
-
-            // An exception from posting the result is swallowed, so the pool thread ends without
-            // throwing.
+            // Posting throws once the form is closed, which its close button allows during the
+            // download. The exception is swallowed, so the pool thread ends without throwing, and
+            // the pictures that arrived after Dispose are released here.
             try
             {
+                PreDownload();
+
+                _imgThumb = Helpers.ImageFromUri(_demotywator.PictureThumb);
+                _imgBig = Helpers.ImageFromUri(_demotywator.PictureBig);
+
+                PostDownload();
+
                 // A missing thumbnail counts as a failure even when the big picture loaded.
                 if (_imgThumb == null || _imgBig == null)
                     BeginInvoke(new Action(DownloadError));
                 else
                     BeginInvoke(new Action(DownloadSuccess));
             }
-            catch { }
+            catch
+            {
+                if (_imgThumb != null)
+                    _imgThumb.Dispose();
+                if (_imgBig != null)
+                    _imgBig.Dispose();
+            }
         }
 
         private void PreDownload()
@@ -445,12 +452,13 @@ namespace PocketDemotywatory
 
         private void DrawContentDownloading(Graphics g)
         {
-            g.DrawString(
-                LabelDownloading,
-                Font,
-                new SolidBrush(ForeColor),
-                new RectangleF(0, 0, _drawableSize.Width, _drawableSize.Height),
-                _sf);
+            using (var brush = new SolidBrush(ForeColor))
+                g.DrawString(
+                    LabelDownloading,
+                    Font,
+                    brush,
+                    new RectangleF(0, 0, _drawableSize.Width, _drawableSize.Height),
+                    _sf);
         }
 
         private void DrawContentDownloaded(Graphics g)
@@ -464,12 +472,13 @@ namespace PocketDemotywatory
 
         private void DrawContentError(Graphics g)
         {
-            g.DrawString(
-                LabelError,
-                Font,
-                new SolidBrush(ForeColor),
-                new RectangleF(0, 0, _drawableSize.Width, _drawableSize.Height),
-                _sf);
+            using (var brush = new SolidBrush(ForeColor))
+                g.DrawString(
+                    LabelError,
+                    Font,
+                    brush,
+                    new RectangleF(0, 0, _drawableSize.Width, _drawableSize.Height),
+                    _sf);
         }
 
         #endregion
@@ -694,10 +703,13 @@ namespace PocketDemotywatory
         /// <summary>
         /// The step is a fraction of the image's natural size, not its current size, so every step
         /// is equal. For a 600x400 image and 0.1, the width grows by 60 and the height by 40, and X
-        /// and Y move back by 30 and 20 to keep the centre in place.
+        /// and Y move back by 30 and 20 to keep the centre in place. A step that would leave no
+        /// width or height is not taken.
         /// </summary>
         private void Zoom(Single factor)
         {
+            if (_destRect.Width + (Int32)(_imgBig.Width * factor) <= 0 || _destRect.Height + (Int32)(_imgBig.Height * factor) <= 0)
+                return;
             _destRect.X -= (Int32)(_imgBig.Width * factor / 2);
             _destRect.Y -= (Int32)(_imgBig.Height * factor / 2);
             _destRect.Width += (Int32)(_imgBig.Width * factor);

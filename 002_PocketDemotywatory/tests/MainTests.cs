@@ -140,6 +140,42 @@ namespace PocketDemotywatory.Tests
         }
 
         [Fact]
+        public void Show_ClosedWhileDownloading_ReleasesThePicturesAndTheProgramGoesOn()
+        {
+            _feed.Add("26\t5000x7000\tWielki");
+            using (Main main = Start(11))
+            {
+                View view = null;
+                string state = null;
+                List(main).Items[0].Selected = true;
+                Feed.WhileModal(Feed.Field<MenuItem>(main, "_miShow").PerformClick, form =>
+                {
+                    if (!(form is View))
+                        return false;
+                    view = (View)form;
+                    state = Feed.Field<object>(form, "_state").ToString();
+                    form.Close();
+                    return true;
+                });
+                Assert.Equal("Downloading", state);
+                Feed.Pump(() => Released(Feed.Field<Image>(view, "_imgBig")));
+                Assert.True(Released(Feed.Field<Image>(view, "_imgThumb")));
+            }
+        }
+
+        static bool Released(Image image)
+        {
+            try
+            {
+                return image != null && image.Width < 0;
+            }
+            catch (System.ArgumentException)
+            {
+                return true;
+            }
+        }
+
+        [Fact]
         public void Random_ShowsAPosterOfTheFeedOrWarnsWhenTheFetchFails()
         {
             using (Main main = Start(11))
@@ -199,6 +235,19 @@ namespace PocketDemotywatory.Tests
                 Assert.Empty(Directory.GetFiles("/Storage Card/Pocket Demotywatory"));
                 Item(main, "Cache na urządzeniu").PerformClick();
                 Assert.Null(CacheManager.Common.Get("a.jpg"));
+
+                // Without a card its folder is missing, and the device's folder is still emptied.
+                CacheManager.Common.Add("c.jpg", new Bitmap(4, 4));
+                Directory.Delete("/Storage Card/Pocket Demotywatory");
+                try
+                {
+                    Item(main, "Wyczyść cache").PerformClick();
+                    Assert.Null(CacheManager.Common.Get("c.jpg"));
+                }
+                finally
+                {
+                    Directory.CreateDirectory("/Storage Card/Pocket Demotywatory");
+                }
             }
         }
 

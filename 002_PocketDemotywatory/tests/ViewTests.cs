@@ -68,6 +68,9 @@ namespace PocketDemotywatory.Tests
             Assert.Equal(fitted.Width + (int)(_picture.Width * 0.1f), Shown.Width);
             Press('2');
             Assert.Equal(fitted.Size, Shown.Size);
+            for (int step = 0; step < 20; step++)
+                Press('2');
+            Assert.True(Shown.Width > 0 && Shown.Height > 0, Shown.ToString());
             Press('4');
             Assert.Equal(new Rectangle(Area.Width / 2 - _picture.Width / 2, Area.Height / 2 - _picture.Height / 2, _picture.Width, _picture.Height), Shown);
             Press('5');
