@@ -79,16 +79,14 @@ namespace Belvovik.WindowsMobile.Forms
 		{
 			if (disposing)
 			{
-				// Disposing the button also disposes both assigned images, so an image shared with
-				// another control becomes unusable.
+				// The assigned images stay the caller's, so an image shared with another control
+				// stays usable.
 				if (this._imageNormal != null)
 				{
-					this._imageNormal.Dispose();
 					this._imageNormal = null;
 				}
 				if (this._imagePressed != null)
 				{
-					this._imagePressed.Dispose();
 					this._imagePressed = null;
 				}
 				if (this._backBuffer != null)
@@ -216,8 +214,8 @@ namespace Belvovik.WindowsMobile.Forms
 
 		private static Color BackgroundImageColor(Image image)
 		{
-			Bitmap bitmap = new Bitmap(image);
-			return bitmap.GetPixel(0, 0);
+			using (Bitmap bitmap = new Bitmap(image))
+				return bitmap.GetPixel(0, 0);
 		}
 	}
 }

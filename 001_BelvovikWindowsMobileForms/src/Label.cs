@@ -79,14 +79,16 @@ namespace Belvovik.WindowsMobile.Forms
 				{
 					// Using Width - 1 and Height - 1 keeps the right and bottom edges of the
 					// outline inside the bitmap.
-					graphics.DrawRectangle(new Pen(this._borderColor), 0, 0, base.ClientSize.Width - 1, base.ClientSize.Height - 1);
+					using (Pen pen = new Pen(this._borderColor))
+						graphics.DrawRectangle(pen, 0, 0, base.ClientSize.Width - 1, base.ClientSize.Height - 1);
 				}
 
 				//描画
 				if(base.Text.Length > 0)
 				{
 					//文字
-					graphics.DrawString(base.Text, base.Font, new SolidBrush(base.ForeColor), new RectangleF(0, 0, base.ClientSize.Width, base.ClientSize.Height), this._sf);
+					using (SolidBrush brush = new SolidBrush(base.ForeColor))
+						graphics.DrawString(base.Text, base.Font, brush, new RectangleF(0, 0, base.ClientSize.Width, base.ClientSize.Height), this._sf);
 				}
 			}
 			finally
@@ -146,6 +148,7 @@ namespace Belvovik.WindowsMobile.Forms
 				{
 					if(null != graphics)
 						graphics.Dispose();
+					bitmap.Dispose();
 				}
 			}
 			base.OnTextChanged(e);

@@ -61,7 +61,8 @@ namespace Belvovik.WindowsMobile.Forms
 				graphics.Clear(base.BackColor);
 
 				//描画
-				graphics.DrawLine(new Pen(base.ForeColor), 0, base.ClientSize.Height / 2, base.ClientSize.Width - 1, base.ClientSize.Height / 2);
+				using (Pen pen = new Pen(base.ForeColor))
+					graphics.DrawLine(pen, 0, base.ClientSize.Height / 2, base.ClientSize.Width - 1, base.ClientSize.Height / 2);
 			}
 			finally
 			{

@@ -227,8 +227,8 @@ namespace Belvovik.WindowsMobile.Forms
 
 		private static Color BackgroundImageColor(Image image)
 		{
-			Bitmap bitmap = new Bitmap(image);
-			return bitmap.GetPixel(0, 0);
+			using (Bitmap bitmap = new Bitmap(image))
+				return bitmap.GetPixel(0, 0);
 		}
 
 		protected override void Dispose(bool disposing)

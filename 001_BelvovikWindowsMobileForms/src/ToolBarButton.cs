@@ -162,15 +162,14 @@ namespace Belvovik.WindowsMobile.Forms
 		{
 			if (disposing)
 			{
-				// A button owns its images and disposes them with itself.
+				// The assigned images stay the caller's, so an image shared with another button
+				// stays usable.
 				if (this._imageNormal != null)
 				{
-					this._imageNormal.Dispose();
 					this._imageNormal = null;
 				}
 				if (this._imagePressed != null)
 				{
-					this._imagePressed.Dispose();
 					this._imagePressed = null;
 				}
 			}

@@ -50,6 +50,10 @@ namespace Belvovik.WindowsMobile.Forms.Tests
             AssertColor(Color.Red, Draw(button).GetPixel(36, 16));
             Raise(button, "OnMouseUp", At(50, 50));
             AssertColor(Color.Blue, Draw(button).GetPixel(1, 1));
+
+            // An image shared with another button is still drawn after that button is disposed.
+            new ImageButton { ImageNormal = button.ImageNormal }.Dispose();
+            AssertColor(Color.Blue, Draw(button).GetPixel(1, 1));
         }
 
         [Fact]
