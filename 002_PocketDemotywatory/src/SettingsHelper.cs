@@ -66,11 +66,11 @@ namespace PocketDemotywatory
             try
             {
                 value = registryKey.GetValue(key.ToString());
+                registryKey.Close();
             }
             catch (Exception)
             {
             }
-            registryKey.Close();
             if (value == null || value.ToString().Length == 0)
             {
                 switch (key)
@@ -87,8 +87,8 @@ namespace PocketDemotywatory
         }
 
         /// <summary>
-        /// Creates the key when it is absent. If the key cannot be created, the setting is silently
-        /// not saved.
+        /// Creates the key when it is absent. If the key cannot be created or closing cannot save it,
+        /// the setting is silently not saved.
         /// </summary>
         internal static void Set(Keys key, bool value)
         {
@@ -106,7 +106,13 @@ namespace PocketDemotywatory
                 return;
             }
             registryKey.SetValue(key.ToString(), value);
-            registryKey.Close();
+            try
+            {
+                registryKey.Close();
+            }
+            catch (Exception)
+            {
+            }
         }
     }
 }
