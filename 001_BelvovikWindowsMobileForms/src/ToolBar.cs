@@ -66,7 +66,7 @@ namespace Belvovik.WindowsMobile.Forms
 		{
 			if (this._toolBarButtons.Count > 0)
 			{
-				int num = 0;
+				int x = 0;
 				for (int i = 0; i < this._toolBarButtons.Count; i++)
 				{
 					if (this._toolBarButtons[i].ImageNormal != null)
@@ -76,14 +76,14 @@ namespace Belvovik.WindowsMobile.Forms
 						// are inclusive, so with widths 32 and 48, x = 32 hits button 0 and x = 33
 						// hits button 1. This matches the drawn layout only while each button's
 						// pressed and normal images are the same width.
-						if (e.X >= num && e.X <= num + this._toolBarButtons[i].ImageNormal.Width && e.Y >= 0 && e.Y <= this._toolBarButtons[i].ImageNormal.Height)
+						if (e.X >= x && e.X <= x + this._toolBarButtons[i].ImageNormal.Width && e.Y >= 0 && e.Y <= this._toolBarButtons[i].ImageNormal.Height)
 						{
 							this._pressed = i;
 							break;
 						}
 						else
 						{
-							num += this._toolBarButtons[i].ImageNormal.Width;
+							x += this._toolBarButtons[i].ImageNormal.Width;
 						}
 					}
 				}
@@ -101,20 +101,20 @@ namespace Belvovik.WindowsMobile.Forms
 				base.Refresh();
 				return;
 			}
-			int num = this._pressed;
+			int index = this._pressed;
 			// The press is cleared before the repaint, so the button is drawn released, or
 			// checked, by the time handlers run.
 			this._pressed = Int32.MinValue;
-			if(this._toolBarButtons[num].CheckOnClick)
+			if(this._toolBarButtons[index].CheckOnClick)
 			{
-				this._toolBarButtons[num].Checked = !this._toolBarButtons[num].Checked;
+				this._toolBarButtons[index].Checked = !this._toolBarButtons[index].Checked;
 			}
 			base.OnMouseUp (e);
 			// Refresh paints now, before OnButtonClick, so handlers see the updated Checked state
 			// on screen.
 			base.Refresh();
 			//ボタンクリック発生
-			this.OnButtonClick(new ToolBarButtonEventArgs(this._toolBarButtons[num]));
+			this.OnButtonClick(new ToolBarButtonEventArgs(this._toolBarButtons[index]));
 		}
 
 		protected override void OnPaint(PaintEventArgs e)
@@ -138,12 +138,12 @@ namespace Belvovik.WindowsMobile.Forms
 
 				if (this._toolBarButtons.Count > 0)
 				{
-					int num = 0;
+					int x = 0;
 					for (int i = 0; i < this._toolBarButtons.Count; i++)
 					{
 						// DrawButton returns the width it drew (0 when there is no image), which
 						// sets where the next button starts.
-						num += this.DrawButton(graphics, i, num);
+						x += this.DrawButton(graphics, i, x);
 					}
 				}
 				
