@@ -132,7 +132,7 @@ namespace Belvovik.WindowsMobile.Forms
 					sizeF.Width += Margin * 2;
 					sizeF.Height += Margin;
 
-					if(((int)base.Anchor & (int)AnchorStyles.Right) == (int)AnchorStyles.Right)
+					if((base.Anchor & AnchorStyles.Right) == AnchorStyles.Right)
 					{
 						//右端を固定
 						int dif = base.Size.Width - (int)sizeF.Width;

@@ -18,14 +18,13 @@ namespace Belvovik.WindowsMobile.Forms {
         protected override void WndProc(ref Message m) {
             switch (m.Msg) {
                 case NativeMethods.WM_NOTIFY:
-                    IntPtr lParam = m.LParam;
-                    NMSHN nshn = (NMSHN)Marshal.PtrToStructure(lParam, typeof(NMSHN));
+                    NMSHN nshn = (NMSHN)Marshal.PtrToStructure(m.LParam, typeof(NMSHN));
                     // idFrom must be a key in the dictionary, or the indexer throws
                     // KeyNotFoundException.
                     var notification = _notifications[nshn.idFrom];
                     
                     // Codes not listed here raise no event but still reach base.WndProc.
-                    switch ((SHNN)nshn.code) {
+                    switch (nshn.code) {
                         case SHNN.DISMISS:
                             notification.OnBalloonChanged(new BalloonChangedEventArgs(false));
                             break;

@@ -116,10 +116,10 @@ namespace Belvovik.WindowsMobile.Forms
 
             // A Value such as "*.jpg;*.png" is searched pattern by pattern, then sorted by full
             // path.
-            string[] filtersA = ((TypeEntry)_cbType.SelectedItem).Value.Split(';');
+            string[] patterns = ((TypeEntry)_cbType.SelectedItem).Value.Split(';');
             List<string> files = new List<string>();
-            foreach (string filter in filtersA)
-                files.AddRange(Directory.GetFiles(_currentFolder, filter));
+            foreach (string pattern in patterns)
+                files.AddRange(Directory.GetFiles(_currentFolder, pattern));
             files = files.OrderBy(f => f).ToList<string>();
             foreach (string file in files)
             {
@@ -138,7 +138,7 @@ namespace Belvovik.WindowsMobile.Forms
         {
             string extension = Path.GetExtension(file).ToLower();
 
-            if (extension == ".jpg" || extension == ".bmp" || extension == ".gif" || extension == ".jpg" || extension == ".jpeg" || extension == ".jif" ||
+            if (extension == ".jpg" || extension == ".bmp" || extension == ".gif" || extension == ".jpeg" || extension == ".jif" ||
                 extension == ".jiff" || extension == ".png" || extension == ".tga" || extension == ".tif" || extension == ".tiff")
                 return 2;
             else
