@@ -17,7 +17,7 @@ namespace PocketDemotywatory{
     private static readonly char[] InvalidFileNameChars = new[]{'\\', '/', ':', '?', '"', '<', '>', '|'};
 
     // Singleton i thread-safety
-    private static CacheManager _acm;
+    private static CacheManager _instance;
     private static object _sync = new object();
     private static string _deviceDirectory;
     private static string _cardDirectory;
@@ -54,10 +54,10 @@ namespace PocketDemotywatory{
     internal static CacheManager Common{
       get{
         lock (_sync){
-          if (_acm == null){
-            _acm = new CacheManager();
+          if (_instance == null){
+            _instance = new CacheManager();
           }
-          return _acm;
+          return _instance;
         }
       }
     }

@@ -131,7 +131,7 @@ namespace PocketDemotywatory
             // fall short of a page multiple.
             if (_refreshing)
                 pageIndex = Main.FirstPage;
-            else pageIndex = (int)_demotywatory.Count / Main.PageSize + 1;
+            else pageIndex = _demotywatory.Count / Main.PageSize + 1;
             List<Demotywator> demotywatory = _demotywatoryService.GetMain(pageIndex);
             // null means the fetch failed. An empty page leaves the list unchanged but still
             // redraws it.
@@ -175,8 +175,7 @@ namespace PocketDemotywatory
                 this.BeginInvoke(actionShowDownloadWarning);
             }
             // The refresh item is re-enabled after both success and failure.
-            Action<bool> actionDisableDownload = this.EnableDownload;
-            this.BeginInvoke(actionDisableDownload, new object[] { true });
+            this.BeginInvoke(actionEnableDownload, new object[] { true });
             _downloading = false;
         }
 

@@ -663,8 +663,8 @@ namespace PocketDemotywatory
                 }
                 else if (e.KeyCode == Keys.Left || e.KeyCode == Keys.Right)
                 {
-                    var dy = e.KeyCode == Keys.Left ? _destRect.Height / 10 : -_destRect.Height / 10;
-                    _destRect.X += dy;
+                    var dx = e.KeyCode == Keys.Left ? _destRect.Height / 10 : -_destRect.Height / 10;
+                    _destRect.X += dx;
                     _resizeState = ResizeState.None;
                     e.Handled = true;
 
