@@ -11,7 +11,7 @@ using PocketDemotywatory.Properties;
 
 namespace PocketDemotywatory{
   /// <summary>
-  /// Klasa uprawniona do cachowania i zarz¹dzania cache'em na urz¹dzeniu
+  /// Klasa uprawniona do cachowania i zarządzania cache'em na urządzeniu
   /// </summary>
   internal class CacheManager{
     private static readonly char[] InvalidFileNameChars = new[]{'\\', '/', ':', '?', '"', '<', '>', '|'};
@@ -35,7 +35,7 @@ namespace PocketDemotywatory{
         }
         catch{
         }
-      } // w razie co nie obs³ugujemy, po prostu nie u¿yjemy cache :(
+      } // w razie co nie obsługujemy, po prostu nie użyjemy cache :(
 
       _cardDirectory = Path.DirectorySeparatorChar + "Storage Card" + Path.DirectorySeparatorChar + Resources.ApplicationName;
       if (!Directory.Exists(_cardDirectory)){
@@ -44,7 +44,7 @@ namespace PocketDemotywatory{
         }
         catch{
         }
-      } // w razie co nie obs³ugujemy, po prostu nie u¿yjemy cache :(
+      } // w razie co nie obsługujemy, po prostu nie użyjemy cache :(
     }
 
     /// <summary>
@@ -97,7 +97,7 @@ namespace PocketDemotywatory{
     }
 
     internal void Clear(){
-      // Clear (na razie) oznacza, ¿e foldery w katalogu s¹ puste
+      // Clear (na razie) oznacza, że foldery w katalogu są puste
       string[] files = Directory.Exists(_deviceDirectory) ? Directory.GetFiles(_deviceDirectory) : null;
       if (files != null && files.Length > 0){
         foreach (string f in files){

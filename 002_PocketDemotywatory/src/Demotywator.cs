@@ -15,7 +15,7 @@ namespace PocketDemotywatory{
     }
     private string _title;
     /// <summary>
-    /// Tytu³ demotywatora (Title)
+    /// Tytuł demotywatora (Title)
     /// </summary>
     public string Title{
       get{ return _title; }
@@ -23,7 +23,7 @@ namespace PocketDemotywatory{
     }
     private Uri _pictureBig;
     /// <summary>
-    /// Adres sieciowy dodu¿ego demotywatora (Picture_1000)
+    /// Adres sieciowy dodużego demotywatora (Picture_1000)
     /// </summary>
     public Uri PictureBig{
       get{ return _pictureBig; }

@@ -13,14 +13,14 @@ namespace PocketDemotywatory{
     /// rather than its earlier text.
     /// </summary>
     internal static DialogResult ShowDialog(this Form dialog, Form parent){
-      // We nie mo¿emy zachowaæ ma³ego paska u góry, gdy program zostanie zmaksymalizowany, przez co ta sprytna sztuczka jest nieskuteczna
-      // Dlatego usuwamy tytu³, aby pasek by³ jednakowy w ka¿dym oknie
+      // We nie możemy zachować małego paska u góry, gdy program zostanie zmaksymalizowany, przez co ta sprytna sztuczka jest nieskuteczna
+      // Dlatego usuwamy tytuł, aby pasek był jednakowy w każdym oknie
       parent.Text = string.Empty;
 
       DialogResult dr = dialog.ShowDialog();
 
-      // Aby to dzia³a³o, nie mo¿emy te¿ rozci¹gn¹æ okienka na ca³y ekran, to juz nie gitara!
-      // Przywracamy tytu³, bo jestemy dobrzy
+      // Aby to działało, nie możemy też rozciągnąć okienka na cały ekran, to juz nie gitara!
+      // Przywracamy tytuł, bo jesteśmy dobrzy
       parent.Text = Resources.ApplicationName;
       return dr;
     }
